@@ -1,6 +1,3 @@
-using ElriNex.Domain.Configuration;
-using ElriNex.Domain.Resources;
-
 namespace ElriNex.Application;
 internal sealed class OrderColumnConfigRow {
   public TableLayoutPanel Parent { get; }

@@ -17,7 +17,7 @@ namespace ElriNex.Persistence
         /// any missing row. Defaults made here are not added to the context, so they are never
         /// saved unless the caller attaches them.
         /// </summary>
-        public (ProRfAxisConfiguration width, ProRfAxisConfiguration height, ProRfAxisConfiguration angle, ProRfAxisConfiguration zaxis) DeserializeAxisConfiguration()
+        public (ProRfAxisConfiguration Cx, ProRfAxisConfiguration Cz, ProRfAxisConfiguration Rx, ProRfAxisConfiguration Rz) DeserializeAxisConfiguration()
         {
             // Ids 1, 2, 3 and 4 are the fixed keys shared with SerializeDefaultAxes; changing one
             // here without the other reads a different row than was seeded.

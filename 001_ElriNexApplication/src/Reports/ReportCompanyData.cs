@@ -1,7 +1,4 @@
-using DevExpress.XtraReports.UI;
-using ElriNex.Application.ExpressionEvaluation;
 using ElriNex.Domain.OrderAggregate;
-using ElriNex.Domain.ReportAggregate;
 
 namespace ElriNex.Application.Reports;
 
