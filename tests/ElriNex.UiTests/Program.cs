@@ -1,0 +1,99 @@
+using System.Reflection;
+using ElriNex.Application;
+using ElriNex.Domain.CommonValueObjects;
+using ElriNex.Domain.OrderAggregate;
+using ElriNex.Domain.TemplateSingleOrderAggregate;
+using ElriNex.Persistence;
+
+namespace ElriNex.UiTests;
+
+internal static class Program
+{
+    private static int passed, failed;
+
+    [STAThread]
+    private static int Main()
+    {
+        ApplicationConfiguration.Initialize();
+        Check("main window lists the orders and the selected order's line items", MainWindowListsOrdersAndLineItems);
+        Check("a header click sorts numbers as numbers, a second click reverses", HeaderClickSortsNumbersAndReverses);
+        Console.WriteLine($"{passed} passed, {failed} failed");
+        return failed == 0 ? 0 : 1;
+    }
+
+    private static void Check(string name, Action test)
+    {
+        try
+        {
+            test();
+            passed++;
+            Console.WriteLine($"PASS {name}");
+        }
+        catch (Exception e)
+        {
+            failed++;
+            Console.WriteLine($"FAIL {name}: {e}");
+        }
+    }
+
+    private static void Expect<T>(T expected, T actual, string what)
+    {
+        if (!EqualityComparer<T>.Default.Equals(expected, actual))
+            throw new Exception($"{what}: expected {expected}, got {actual}");
+    }
+
+    /// <summary>
+    /// A station database in a new temporary folder, opened the way the program opens it.
+    /// </summary>
+    internal static GarnoViaDbContext OpenStation() =>
+        StationDatabase.Open(Path.Combine(Directory.CreateTempSubdirectory("elrinex").FullName, "station.db"));
+
+    private static Order NewOrder(string name, TemplateColumns columns, params (string PartId, int Quantity)[] parts)
+    {
+        var builder = new OrderBuilder(name, new Tolerances(), MeasuringUnits.Inches, columns);
+        var number = 1;
+        foreach (var (partId, quantity) in parts)
+            builder.AddLineItem(new LineItem(number++, partId, quantity, 10, 20, 0.75, "", "Oak", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", ""));
+        return builder.Build();
+    }
+
+    private static void MainWindowListsOrdersAndLineItems()
+    {
+        using var context = OpenStation();
+        var columns = new TemplateColumns();
+        columns.ColumnPartId.Name = "Cabinet Part";
+        var orders = new OrderRepository(context);
+        orders.AddOrder(NewOrder("A-100", columns, ("P-1", 2), ("P-2", 3)));
+        orders.AddOrder(NewOrder("B-200", columns, ("Q-1", 1)));
+
+        using var form = new MainForm(context, new SettingsRepository(context).DeserializeSettings());
+        form.Show();
+        var rows = form.OrderList.Items.Cast<ListViewItem>().Select(i => $"{i.Text} {i.SubItems[1].Text} {i.SubItems[2].Text}").OrderBy(s => s);
+        Expect("A-100 2 5|B-200 1 1", string.Join("|", rows), "orders");
+
+        form.OrderList.Items.Cast<ListViewItem>().First(i => i.Text == "A-100").Selected = true;
+        System.Windows.Forms.Application.DoEvents();
+        var headers = form.LineItemList.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToList();
+        Expect("Line Item ID|Cabinet Part|Quantity Required|Quantity Measured|Width|Height|Thickness|Type", string.Join("|", headers), "line-item columns");
+        Expect("1 P-1 2 0|2 P-2 3 0", string.Join("|", form.LineItemList.Items.Cast<ListViewItem>().Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Take(4).Select(s => s.Text)))), "line items");
+    }
+
+    private static void HeaderClickSortsNumbersAndReverses()
+    {
+        using var form = new Form();
+        var list = new SortedListView() { View = View.Details, Dock = DockStyle.Fill };
+        list.Columns.Add("Part");
+        list.Columns.Add("Quantity");
+        foreach (var (part, quantity) in new[] { ("a", "10"), ("b", "9"), ("c", "100") })
+            list.Items.Add(new ListViewItem([part, quantity]));
+        form.Controls.Add(list);
+        form.Show();
+
+        var click = typeof(SortedListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance)!;
+        string quantities() => string.Join(" ", list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+        click.Invoke(list, [new ColumnClickEventArgs(1)]);
+        Expect("9 10 100", quantities(), "first click");
+        click.Invoke(list, [new ColumnClickEventArgs(1)]);
+        Expect("100 10 9", quantities(), "second click");
+    }
+}
