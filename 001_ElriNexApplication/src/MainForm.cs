@@ -48,7 +48,11 @@ internal sealed class MainForm : Form
         var station = new ToolStripMenuItem("&Station");
         station.DropDownItems.Add("&Settings...", null, (_, _) => EditSettings());
         station.DropDownItems.Add("&Operators...", null, (_, _) => EditOperators());
+        var templates = new ToolStripMenuItem("&Templates");
+        templates.DropDownItems.Add("&Single-Order Templates...", null, (_, _) => TemplateEditor.ShowTemplates(this, _context, false));
+        templates.DropDownItems.Add("&Multi-Order Templates...", null, (_, _) => TemplateEditor.ShowTemplates(this, _context, true));
         menu.Items.Add(orders);
+        menu.Items.Add(templates);
         menu.Items.Add(station);
 
         OrderList.Columns.Add("Order", 200);

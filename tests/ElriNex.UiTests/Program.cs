@@ -2,8 +2,10 @@ using System.Reflection;
 using ElriNex.Application;
 using ElriNex.Domain.CommonValueObjects;
 using ElriNex.Domain.OrderAggregate;
+using ElriNex.Domain.TemplateMultiOrderAggregate;
 using ElriNex.Domain.TemplateSingleOrderAggregate;
 using ElriNex.Persistence;
+using Microsoft.EntityFrameworkCore;
 
 namespace ElriNex.UiTests;
 
@@ -14,9 +16,12 @@ internal static class Program
     [STAThread]
     private static int Main()
     {
-        ApplicationConfiguration.Initialize();
+        System.Windows.Forms.Application.EnableVisualStyles();
         Check("main window lists the orders and the selected order's line items", MainWindowListsOrdersAndLineItems);
         Check("a header click sorts numbers as numbers, a second click reverses", HeaderClickSortsNumbersAndReverses);
+        Check("a single-order template edited and saved reads back", SingleOrderTemplateEditedAndSaved);
+        Check("a new multi-order template saved reads back", MultiOrderTemplateSaved);
+        Check("save with an invalid row stores nothing", SaveWithInvalidRowStoresNothing);
         Console.WriteLine($"{passed} passed, {failed} failed");
         return failed == 0 ? 0 : 1;
     }
@@ -95,5 +100,66 @@ internal static class Program
         Expect("9 10 100", quantities(), "first click");
         click.Invoke(list, [new ColumnClickEventArgs(1)]);
         Expect("100 10 9", quantities(), "second click");
+    }
+
+    /// <summary>
+    /// The text box in the given panel column of the editor row whose caption is label.
+    /// </summary>
+    private static TextBox Box(TemplateEditor editor, string label, int column)
+    {
+        var caption = editor.Panel.Controls.OfType<Label>().First(l => l.Text == label);
+        return (TextBox)editor.Panel.GetControlFromPosition(column, editor.Panel.GetRow(caption))!;
+    }
+
+    private static void SingleOrderTemplateEditedAndSaved()
+    {
+        using var context = OpenStation();
+        new TemplateSingleOrderRepository(context).AddTemplate(new TemplateSingleOrder() { Name = "Kitchen" });
+        var path = context.Database.GetDbConnection().DataSource;
+
+        using var loaded = StationDatabase.Open(path);
+        var repository = new TemplateSingleOrderRepository(loaded);
+        using var editor = new TemplateEditor(repository.SOTemplateByName("Kitchen")!, repository.SaveChanges);
+        editor.Show();
+        Box(editor, "Order Name *", 1).Text = "3";
+        Box(editor, "Order Name *", 2).Text = "c";
+        Box(editor, "Part ID *", 1).Text = "E";
+        Expect(0, editor.Save().Count, "rows refused");
+
+        using var reopened = StationDatabase.Open(path);
+        var stored = new TemplateSingleOrderRepository(reopened).SOTemplateByName("Kitchen")!;
+        Expect(new TemplateCell(2, 2), stored.CellOrderName, "order name cell");
+        Expect(4, stored.Columns.ColumnPartId.FileColumn, "part ID column");
+    }
+
+    private static void MultiOrderTemplateSaved()
+    {
+        using var context = OpenStation();
+        var repository = new TemplateMultiOrderRepository(context);
+        var template = new TemplateMultiOrder() { Name = "" };
+        using var editor = new TemplateEditor(template, () => repository.AddTemplate(template));
+        editor.Show();
+        Box(editor, "Name *", 1).Text = "Batch";
+        Box(editor, "Order Name *", 1).Text = "B";
+        Box(editor, "Quantity Required *", 1).Text = "AA";
+        Expect(0, editor.Save().Count, "rows refused");
+
+        using var reopened = StationDatabase.Open(context.Database.GetDbConnection().DataSource);
+        var stored = new TemplateMultiOrderRepository(reopened).MOTemplateByName("Batch")!;
+        Expect(1, stored.ColumnOrderName, "order name column");
+        Expect(26, stored.Columns.ColumnQuantityRequired.FileColumn, "quantity column");
+    }
+
+    private static void SaveWithInvalidRowStoresNothing()
+    {
+        using var context = OpenStation();
+        var repository = new TemplateMultiOrderRepository(context);
+        var template = new TemplateMultiOrder() { Name = "Batch" };
+        using var editor = new TemplateEditor(template, () => repository.AddTemplate(template));
+        editor.Show();
+        Box(editor, "Part ID *", 1).Text = "12";
+
+        Expect("Part ID", string.Join(",", editor.Save()), "rows refused");
+        Expect(0, repository.TemplateNames.Count(), "templates stored");
     }
 }
