@@ -184,9 +184,9 @@ internal sealed class ColumnConfigRow
 
         _widthValid = int.TryParse(box.Text, out var width);
 
-        // The width is stored only when both the column and the width are valid. While the column
-        // box holds bad text, a well-formed width is not saved until the width is edited again.
-        if (HasValidData)
+        // The width is stored whenever it parses, whatever the column box holds, as OnColChanged
+        // stores the column.
+        if (_widthValid)
         {
             _column.ViewWidth = width;
         }

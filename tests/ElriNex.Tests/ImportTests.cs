@@ -70,3 +70,25 @@ public class ImportTests
         Assert.Equal("Ash", orders!.Single(o => o.Name == "B").LineItems.Single().UserDefined01);
     }
 }
+
+public class CsvFaultTests
+{
+    [Fact]
+    public void QuotedCellsKeepTheirCommasAndEscapedQuotes()
+    {
+        Assert.Equal(["Smith, John", "2"], CsvParseUtilities.ParseColumnsFromLine("\"Smith, John\",2"));
+        Assert.Equal(["a \"b\" c"], CsvParseUtilities.ParseColumnsFromLine("\"a \"\"b\"\" c\""));
+        Assert.Equal(["x", "", "y"], CsvParseUtilities.ParseColumnsFromLine("x,,y"));
+    }
+
+    [Fact]
+    public void BatchTemplateReadsTheOrdersUserDefinedColumn()
+    {
+        var template = new TemplateMultiOrder { Name = "MO", ColumnUserDefined = 4 };
+
+        var orders = CsvParseUtilities.ReadMultiOrderFromCsv(template, TempStation.Reader("A,Ship A,1,A-1,Rush,10,20,0.75,Oak\n"), out var errors);
+
+        Assert.Empty(errors);
+        Assert.Equal("Rush", orders!.Single().UserDefined);
+    }
+}

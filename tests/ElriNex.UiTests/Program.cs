@@ -22,6 +22,7 @@ internal static class Program
         Check("a single-order template edited and saved reads back", SingleOrderTemplateEditedAndSaved);
         Check("a new multi-order template saved reads back", MultiOrderTemplateSaved);
         Check("save with an invalid row stores nothing", SaveWithInvalidRowStoresNothing);
+        Check("a width typed while the column box is invalid is saved", WidthTypedWhileColumnInvalidIsSaved);
         Console.WriteLine($"{passed} passed, {failed} failed");
         return failed == 0 ? 0 : 1;
     }
@@ -161,5 +162,21 @@ internal static class Program
 
         Expect("Part ID", string.Join(",", editor.Save()), "rows refused");
         Expect(0, repository.TemplateNames.Count(), "templates stored");
+    }
+
+    private static void WidthTypedWhileColumnInvalidIsSaved()
+    {
+        using var context = OpenStation();
+        var repository = new TemplateMultiOrderRepository(context);
+        var template = new TemplateMultiOrder() { Name = "Batch" };
+        using var editor = new TemplateEditor(template, () => repository.AddTemplate(template));
+        editor.Show();
+        Box(editor, "Width *", 1).Text = "12";
+        Box(editor, "Width *", 3).Text = "150";
+        Box(editor, "Width *", 1).Text = "F";
+        Expect(0, editor.Save().Count, "rows refused");
+
+        using var reopened = StationDatabase.Open(context.Database.GetDbConnection().DataSource);
+        Expect(150, new TemplateMultiOrderRepository(reopened).MOTemplateByName("Batch")!.Columns.ColumnWidth.ViewWidth, "width");
     }
 }

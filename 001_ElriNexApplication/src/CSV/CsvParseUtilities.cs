@@ -775,12 +775,19 @@ internal static partial class CsvParseUtilities
 			orderBuilder.ShippingEmail(shippingEmail);
 		}
 
+		var userDefined = GetColumnStringOrNull(columns, template.ColumnUserDefined, errors, "User Defined", fileLineNumber);
+		if (userDefined is not null)
+		{
+			orderBuilder.UserDefined(userDefined);
+		}
+
 		return valid;
 	}
 
 	/// <summary>
-	/// Splits one line into cells at commas. Quote characters are dropped from the cell text. A
-	/// line holding only "a," gives one cell, because no cell is added after a trailing comma.
+	/// Splits one line into cells at commas. The quotes around a quoted cell are dropped from the
+	/// cell text, and a doubled quote inside them gives one. A line holding only "a," gives one
+	/// cell, because no cell is added after a trailing comma.
 	/// </summary>
 	public static string[] ParseColumnsFromLine(string line)
 	{
@@ -842,22 +849,21 @@ internal static partial class CsvParseUtilities
 					}
 
 				case ParseState.QuotedColumn:
-					if (c == '"')
+					if (c == '"' && i + 1 < line.Length && line[i + 1] == '"')
 					{
-						// Quote characters are not kept in the column text
+						// An escaped quote: one is kept in the column text
+						currentColumn.Append(c);
+						i++;
+					}
+					else if (c == '"')
+					{
+						// The closing quote is not kept; the cell runs on to the next comma
+						state = ParseState.UnquotedColumn;
 					}
 					else
 					{
+						// Commas inside the quotes are column text
 						currentColumn.Append(c);
-					}
-					// A quoted cell ends at the end of the line or just before the next comma. i
-					// is moved onto that comma so the next cell starts after it.
-					if (i == line.Length - 1 || line[i + 1] == ',')
-					{
-						i++; // Move forward past comma, string terminator
-						state = ParseState.StartColumn;
-						finalColumns.Add(currentColumn.ToString());
-						currentColumn.Clear();
 					}
 					break;
 
@@ -867,8 +873,9 @@ internal static partial class CsvParseUtilities
 			}
 		}
 
-		// A one-character column at the very end of the line is still open here
-		if (state == ParseState.UnquotedColumn)
+		// A one-character column, a quoted column closed at the very end of the line, or one whose
+		// quotes never close is still open here
+		if (state is ParseState.UnquotedColumn or ParseState.QuotedColumn)
 		{
 			finalColumns.Add(currentColumn.ToString());
 		}
