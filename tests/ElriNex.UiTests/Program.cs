@@ -18,6 +18,7 @@ internal static class Program
     {
         System.Windows.Forms.Application.EnableVisualStyles();
         Check("main window lists the orders and the selected order's line items", MainWindowListsOrdersAndLineItems);
+        Check("main window opens maximized as last left and stores its state on closing", MainWindowKeepsMaximizedState);
         Check("a header click sorts numbers as numbers, a second click reverses", HeaderClickSortsNumbersAndReverses);
         Check("a single-order template edited and saved reads back", SingleOrderTemplateEditedAndSaved);
         Check("a new multi-order template saved reads back", MultiOrderTemplateSaved);
@@ -82,6 +83,22 @@ internal static class Program
         var headers = form.LineItemList.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToList();
         Expect("Line Item ID|Cabinet Part|Quantity Required|Quantity Measured|Width|Height|Thickness|Type", string.Join("|", headers), "line-item columns");
         Expect("1 P-1 2 0|2 P-2 3 0", string.Join("|", form.LineItemList.Items.Cast<ListViewItem>().Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Take(4).Select(s => s.Text)))), "line items");
+    }
+
+    private static void MainWindowKeepsMaximizedState()
+    {
+        using var context = OpenStation();
+        var settings = new SettingsRepository(context);
+        var stored = settings.DeserializeSettings();
+        stored.WindowLastMaximized = true;
+        settings.SerializeSettings(stored);
+
+        using var form = new MainForm(context, settings.DeserializeSettings());
+        form.Show();
+        Expect(FormWindowState.Maximized, form.WindowState, "window state");
+        form.WindowState = FormWindowState.Normal;
+        form.Close();
+        Expect(false, settings.DeserializeSettings().WindowLastMaximized, "stored state");
     }
 
     private static void HeaderClickSortsNumbersAndReverses()
