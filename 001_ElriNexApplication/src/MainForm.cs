@@ -237,47 +237,28 @@ internal sealed class MainForm : Form
     private void EditOperators()
     {
         IOperatorLoginRepository operators = new OperatorLoginRepository(_context);
-        using var form = new Form() { Text = "Operators", Size = new Size(420, 360), StartPosition = FormStartPosition.CenterParent };
-        var names = new ListBox() { Dock = DockStyle.Fill };
-        var buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, AutoSize = true };
-        void reload()
-        {
-            names.Items.Clear();
-            names.Items.AddRange(operators.OperatorNames.ToArray<object>());
-        }
-        void add(string text, Action action)
-        {
-            var button = new Button() { Text = text, AutoSize = true };
-            button.Click += (_, _) => { action(); reload(); };
-            buttons.Controls.Add(button);
-        }
-
-        add("Add...", () =>
-        {
-            if (Prompt.Ask(form, "Add Operator", ("Name", new TextBox()), ("PIN (optional)", new TextBox() { UseSystemPasswordChar = true })) is [var name, var pin]
-                && !operators.AddOperator(name, pin.Length == 0 ? null : pin))
+        Prompt.List(this, "Operators", () => operators.OperatorNames,
+            ("Add...", (owner, _) =>
             {
-                MessageBox.Show(form, $"There is already an operator named {name}.", "Add Operator");
-            }
-        });
-        add("Set PIN...", () =>
-        {
-            if (names.SelectedItem is string name && Prompt.Ask(form, $"PIN for {name}", ("PIN", new TextBox() { UseSystemPasswordChar = true })) is [var pin])
+                if (Prompt.Ask(owner, "Add Operator", ("Name", new TextBox()), ("PIN (optional)", new TextBox() { UseSystemPasswordChar = true })) is [var name, var pin]
+                    && !operators.AddOperator(name, pin.Length == 0 ? null : pin))
+                {
+                    MessageBox.Show(owner, $"There is already an operator named {name}.", "Add Operator");
+                }
+            }),
+            ("Set PIN...", (owner, name) =>
             {
-                operators.SetOperatorPin(name, pin);
-            }
-        });
-        add("Delete", () =>
-        {
-            if (names.SelectedItem is string name)
+                if (name is not null && Prompt.Ask(owner, $"PIN for {name}", ("PIN", new TextBox() { UseSystemPasswordChar = true })) is [var pin])
+                {
+                    operators.SetOperatorPin(name, pin);
+                }
+            }),
+            ("Delete", (_, name) =>
             {
-                operators.DeleteOperator(name);
-            }
-        });
-
-        form.Controls.Add(names);
-        form.Controls.Add(buttons);
-        reload();
-        form.ShowDialog(this);
+                if (name is not null)
+                {
+                    operators.DeleteOperator(name);
+                }
+            }));
     }
 }

@@ -57,6 +57,33 @@ internal static class Prompt
     }
 
     /// <summary>
+    /// A list of names with a row of buttons under it. A button's action gets the dialog and the
+    /// selected name (null when none is selected); the names are read again after it.
+    /// </summary>
+    public static void List(IWin32Window owner, string title, Func<IEnumerable<string>> names, params (string Text, Action<IWin32Window, string?> Action)[] buttons)
+    {
+        using var form = new Form() { Text = title, Size = new Size(420, 360), StartPosition = FormStartPosition.CenterParent };
+        var list = new ListBox() { Dock = DockStyle.Fill };
+        var row = new FlowLayoutPanel() { Dock = DockStyle.Bottom, AutoSize = true };
+        void reload()
+        {
+            list.Items.Clear();
+            list.Items.AddRange(names().ToArray<object>());
+        }
+        foreach (var (text, action) in buttons)
+        {
+            var button = new Button() { Text = text, AutoSize = true };
+            button.Click += (_, _) => { action(form, list.SelectedItem as string); reload(); };
+            row.Controls.Add(button);
+        }
+
+        form.Controls.Add(list);
+        form.Controls.Add(row);
+        reload();
+        form.ShowDialog(owner);
+    }
+
+    /// <summary>
     /// Asks for an operator and PIN until they match; false when the user cancels.
     /// </summary>
     public static bool LogIn(IOperatorLoginRepository operators)

@@ -168,15 +168,7 @@ internal sealed class TemplateEditor : Form
     {
         var singleOrder = new TemplateSingleOrderRepository(context);
         var multiOrders = new TemplateMultiOrderRepository(context);
-        using var form = new Form() { Text = multiOrder ? "Multi-Order Templates" : "Single-Order Templates", Size = new Size(420, 360), StartPosition = FormStartPosition.CenterParent };
-        var names = new ListBox() { Dock = DockStyle.Fill };
-        var buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, AutoSize = true };
-        void reload()
-        {
-            names.Items.Clear();
-            names.Items.AddRange((multiOrder ? multiOrders.TemplateNames : singleOrder.TemplateNames).ToArray<object>());
-        }
-        void edit(string? name)
+        void edit(IWin32Window list, string? name)
         {
             object template = (multiOrder, name) switch
             {
@@ -193,41 +185,31 @@ internal sealed class TemplateEditor : Form
                 _ => singleOrder.SaveChanges,
             };
             using var editor = new TemplateEditor(template, store);
-            if (editor.ShowDialog(form) != DialogResult.OK)
+            if (editor.ShowDialog(list) != DialogResult.OK)
             {
                 // The column rows write into the template as the user types: drop those edits.
                 context.ChangeTracker.Clear();
             }
         }
-        void add(string text, Action action)
-        {
-            var button = new Button() { Text = text, AutoSize = true };
-            button.Click += (_, _) => { action(); reload(); };
-            buttons.Controls.Add(button);
-        }
 
-        add("New...", () => edit(null));
-        add("Edit...", () =>
-        {
-            if (names.SelectedItem is string name)
+        Prompt.List(owner, multiOrder ? "Multi-Order Templates" : "Single-Order Templates",
+            () => multiOrder ? multiOrders.TemplateNames : singleOrder.TemplateNames,
+            ("New...", (list, _) => edit(list, null)),
+            ("Edit...", (list, name) =>
             {
-                edit(name);
-            }
-        });
-        add("Delete", () =>
-        {
-            if (names.SelectedItem is string name)
+                if (name is not null)
+                {
+                    edit(list, name);
+                }
+            }),
+            ("Delete", (_, name) =>
             {
+                if (name is null)
+                    return;
                 if (multiOrder)
                     multiOrders.RemoveTemplate(name);
                 else
                     singleOrder.RemoveTemplate(name);
-            }
-        });
-
-        form.Controls.Add(names);
-        form.Controls.Add(buttons);
-        reload();
-        form.ShowDialog(owner);
+            }));
     }
 }
