@@ -22,7 +22,7 @@ internal sealed class TemplateEditor : Form
     private readonly OrderColumnConfigRow _filterColumn;
     private readonly List<(PropertyInfo Property, CellConfigRow Row)> _cells = [];
     private readonly List<(PropertyInfo Property, OrderColumnConfigRow Row)> _orderColumns = [];
-    private readonly List<ColumnConfigRow> _columns = [];
+    private readonly List<(ColumnConfigRow Row, bool Required)> _columns = [];
 
     public TableLayoutPanel Panel { get; } = new() { ColumnCount = 4, AutoSize = true, Padding = new Padding(10) };
 
@@ -72,7 +72,7 @@ internal sealed class TemplateEditor : Form
         {
             var custom = property.Name.StartsWith("ColumnCustom");
             var required = property.Name is "ColumnPartId" or "ColumnQuantityRequired" or "ColumnWidth" or "ColumnHeight";
-            _columns.Add(new ColumnConfigRow(Panel, Panel.RowCount, required, custom, (TemplateColumn)property.GetValue(columns)!));
+            _columns.Add((new ColumnConfigRow(Panel, Panel.RowCount, required, custom, (TemplateColumn)property.GetValue(columns)!), required));
         }
 
         var scroller = new Panel() { Dock = DockStyle.Fill, AutoScroll = true };
@@ -89,8 +89,9 @@ internal sealed class TemplateEditor : Form
     }
 
     /// <summary>
-    /// Writes the rows back into the template and stores it, unless a row holds bad data: then
-    /// nothing is stored and the names of those rows are returned.
+    /// Writes the rows back into the template and stores it, unless a row holds bad data or a
+    /// required column has no file column: then nothing is stored and the names of those rows are
+    /// returned.
     /// </summary>
     public IReadOnlyList<string> Save()
     {
@@ -105,7 +106,7 @@ internal sealed class TemplateEditor : Form
         }
         invalid.AddRange(_cells.Where(c => !c.Row.HasValidData).Select(c => c.Row.Name));
         invalid.AddRange(_orderColumns.Where(c => !c.Row.HasValidData).Select(c => c.Row.Name));
-        invalid.AddRange(_columns.Where(c => !c.HasValidData).Select(c => c.Name));
+        invalid.AddRange(_columns.Where(c => !c.Row.HasValidData || c.Required && !c.Row.HasDefinedData).Select(c => c.Row.Name));
         if (invalid.Count > 0)
         {
             return invalid;

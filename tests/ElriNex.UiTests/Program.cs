@@ -22,7 +22,7 @@ internal static class Program
         Check("a header click sorts numbers as numbers, a second click reverses", HeaderClickSortsNumbersAndReverses);
         Check("a single-order template edited and saved reads back", SingleOrderTemplateEditedAndSaved);
         Check("a new multi-order template saved reads back", MultiOrderTemplateSaved);
-        Check("save with an invalid row stores nothing", SaveWithInvalidRowStoresNothing);
+        Check("save with an invalid row or a required column left empty stores nothing", SaveWithInvalidRowStoresNothing);
         Check("a width typed while the column box is invalid is saved", WidthTypedWhileColumnInvalidIsSaved);
         Console.WriteLine($"{passed} passed, {failed} failed");
         return failed == 0 ? 0 : 1;
@@ -176,8 +176,9 @@ internal static class Program
         using var editor = new TemplateEditor(template, () => repository.AddTemplate(template));
         editor.Show();
         Box(editor, "Part ID *", 1).Text = "12";
+        Box(editor, "Height *", 1).Text = "";
 
-        Expect("Part ID", string.Join(",", editor.Save()), "rows refused");
+        Expect("Part ID,Height", string.Join(",", editor.Save()), "rows refused");
         Expect(0, repository.TemplateNames.Count(), "templates stored");
     }
 
