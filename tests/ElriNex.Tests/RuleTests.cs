@@ -16,6 +16,10 @@ public class RuleTests
         Assert.True(tolerances.TestAngle(89.5));
         Assert.False(tolerances.TestAngle(90.6));
         Assert.False(tolerances.TestOutOfSquare(-0.8));
+
+        var asymmetric = new Tolerances(anglePlus: 0.2, angleMinus: 1.0);
+        Assert.True(asymmetric.TestAngle(89.3));
+        Assert.False(asymmetric.TestAngle(90.3));
     }
 
     [Theory]

@@ -71,10 +71,10 @@ public sealed class Tolerances
 	public bool TestHeight( double value, double nominal ) { return TestLinear( value, nominal - _heightMinus, nominal + _heightPlus ); }
 	public bool TestThickness( double value, double nominal ) { return TestLinear( value, nominal - _thicknessMinus, nominal + _thicknessPlus ); }
 	/// <summary>
-	/// The angle is reduced to its absolute deviation from 90, so 89.7 and 90.3 both become 0.3 and
-	/// pass with the 0.5 default.
+	/// The angle is reduced to its signed deviation from 90, so 89.7 becomes -0.3 and is held to the
+	/// minus limit, 90.3 becomes 0.3 and is held to the plus limit; both pass with the 0.5 default.
 	/// </summary>
-	public bool TestAngle( double value ) { return TestLinear( Math.Abs( 90-value ), -_angleMinus, _anglePlus ); }
+	public bool TestAngle( double value ) { return TestLinear( value-90, -_angleMinus, _anglePlus ); }
 	/// <summary>
 	/// Out-of-square is checked as a signed deviation around zero, not around a nominal.
 	/// </summary>
