@@ -46,7 +46,7 @@ namespace ElriNex.Persistence
                 Id = 4
             };
 
-            return (widthAxisConfiguration, heightAxisConfiguration, zaxisConfiguration, angleAxisConfiguration);
+            return (widthAxisConfiguration, heightAxisConfiguration, angleAxisConfiguration, zaxisConfiguration);
         }
 
         /// <summary>

@@ -92,7 +92,7 @@ public class StoreTests
         Assert.Equal(4, context.AxisConfigurations.Count());
         var axes = new ProRfAxisConfigurationRepository(context).DeserializeAxisConfiguration();
         Assert.Equal(215.9, axes.Cz.DatumPreset);
-        Assert.True(axes.Rx.IsAxial);
+        Assert.True(axes.Rz.IsAxial);
     }
 
     [Fact]
