@@ -1,3 +1,4 @@
+using System.Globalization;
 using ElriNex.Application.CSV;
 using ElriNex.Domain.TemplateMultiOrderAggregate;
 using ElriNex.Domain.TemplateSingleOrderAggregate;
@@ -90,5 +91,23 @@ public class CsvFaultTests
 
         Assert.Empty(errors);
         Assert.Equal("Rush", orders!.Single().UserDefined);
+    }
+
+    [Fact]
+    public void APeriodIsTheDecimalPointWhateverTheMachinesCulture()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+        try
+        {
+            var orders = CsvParseUtilities.ReadMultiOrderFromCsv(new TemplateMultiOrder { Name = "MO" }, TempStation.Reader("A,Ship A,1,A-1,,12.5,20,0.75,Oak\n"), out var errors);
+
+            Assert.Empty(errors);
+            Assert.Equal(12.5, orders!.Single().LineItems.Single().Width);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

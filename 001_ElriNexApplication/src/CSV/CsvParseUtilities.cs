@@ -894,7 +894,8 @@ internal static partial class CsvParseUtilities
 	}
 
 	/// <summary>
-	/// The text is first tried as a plain number in the current culture. Otherwise the regex
+	/// The text is first tried as a plain number in the invariant culture, whatever the machine's
+	/// culture, so a period is always the decimal point. Otherwise the regex
 	/// accepts a whole number with an optional decimal or fractional part, and surrounding spaces
 	/// are allowed. For example, "3 1/2" gives 3 + 1/2 = 3.5, and "12 . 25" gives 12 + 0.25 =
 	/// 12.25.
@@ -902,7 +903,7 @@ internal static partial class CsvParseUtilities
 	private static bool ReadDoubleFractionalNumber(string input, out double number)
 	{
 		// Some mtm files have numbers in them that have spaces in them
-		if (double.TryParse(input, out number))
+		if (double.TryParse(input, CultureInfo.InvariantCulture, out number))
 		{
 			return true;
 		}
