@@ -1,5 +1,6 @@
 using ElriNex.Application.Reports;
 using ElriNex.Domain.CommonValueObjects;
+using ElriNex.Domain.OperatorLoginAggregate;
 using ElriNex.Domain.OrderAggregate;
 using ElriNex.Domain.TemplateMultiOrderAggregate;
 using ElriNex.Domain.TemplateSingleOrderAggregate;
@@ -51,6 +52,7 @@ public class StoreTests
 
         Assert.True(operators.AddOperator("ann", "1234"));
         Assert.False(operators.AddOperator("ann", "9999"));
+        Assert.NotEqual("1234", context.OperatorLogins.Single().Pin);
         Assert.True(operators.AuthenticateOperator("ann", "1234"));
         Assert.False(operators.AuthenticateOperator("ann", "9999"));
         operators.SetOperatorPin("ann", "4321");
@@ -58,6 +60,10 @@ public class StoreTests
         operators.DeleteOperator("ann");
         Assert.DoesNotContain("ann", operators.OperatorNames);
         Assert.False(operators.AuthenticateOperator("ann", "4321"));
+
+        context.OperatorLogins.Add(new OperatorLogin("bob", "5678"));
+        context.SaveChanges();
+        Assert.True(operators.AuthenticateOperator("bob", "5678"));
     }
 
     [Fact]
