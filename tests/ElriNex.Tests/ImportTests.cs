@@ -75,11 +75,12 @@ public class ImportTests
 public class CsvFaultTests
 {
     [Fact]
-    public void QuotedCellsKeepTheirCommasAndEscapedQuotes()
+    public void ALineKeepsEveryCellQuotedOrEmpty()
     {
         Assert.Equal(["Smith, John", "2"], CsvParseUtilities.ParseColumnsFromLine("\"Smith, John\",2"));
         Assert.Equal(["a \"b\" c"], CsvParseUtilities.ParseColumnsFromLine("\"a \"\"b\"\" c\""));
         Assert.Equal(["x", "", "y"], CsvParseUtilities.ParseColumnsFromLine("x,,y"));
+        Assert.Equal(["a", ""], CsvParseUtilities.ParseColumnsFromLine("a,"));
     }
 
     [Fact]

@@ -786,8 +786,8 @@ internal static partial class CsvParseUtilities
 
 	/// <summary>
 	/// Splits one line into cells at commas. The quotes around a quoted cell are dropped from the
-	/// cell text, and a doubled quote inside them gives one. A line holding only "a," gives one
-	/// cell, because no cell is added after a trailing comma.
+	/// cell text, and a doubled quote inside them gives one. A line holding only "a," gives two
+	/// cells, the second one empty, as a spreadsheet writes an empty last cell.
 	/// </summary>
 	public static string[] ParseColumnsFromLine(string line)
 	{
@@ -873,9 +873,9 @@ internal static partial class CsvParseUtilities
 			}
 		}
 
-		// A one-character column, a quoted column closed at the very end of the line, or one whose
-		// quotes never close is still open here
-		if (state is ParseState.UnquotedColumn or ParseState.QuotedColumn)
+		// A one-character column, a quoted column closed at the very end of the line, one whose
+		// quotes never close, or the empty cell after a trailing comma is still open here
+		if (state is ParseState.UnquotedColumn or ParseState.QuotedColumn || line.EndsWith(','))
 		{
 			finalColumns.Add(currentColumn.ToString());
 		}
