@@ -97,7 +97,7 @@ public sealed class OperatorLoginRepository
         if (stored is null || !stored.StartsWith(PinHashPrefix))
             return stored == pin;
 
-        var salt = Convert.FromBase64String(stored[PinHashPrefix.Length..stored.IndexOf(':', PinHashPrefix.Length)]);
+        var salt = Convert.FromBase64String(stored.Split(':')[1]);
         return CryptographicOperations.FixedTimeEquals(Encoding.ASCII.GetBytes(HashPin(pin, salt)!), Encoding.ASCII.GetBytes(stored));
     }
 
