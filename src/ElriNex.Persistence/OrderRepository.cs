@@ -133,167 +133,161 @@ public sealed class OrderRepository(GarnoViaDbContext context) : IOrderRepositor
             osc.Property(sc => sc.Email);
         });
         // Column: LineItemId
-        orderConfig.OwnsOne(o => o.ColumnLineItemId, obc =>
+        orderConfig.OwnsOne(o => o.ColumnLineItemId, oc =>
         {
             // Each column setting stores a display name and a view width for one grid column.
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: PartId
-        orderConfig.OwnsOne(o => o.ColumnPartId, obc =>
+        orderConfig.OwnsOne(o => o.ColumnPartId, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: QuantityRequired
-        orderConfig.OwnsOne(o => o.ColumnQuantityRequired, obc =>
+        orderConfig.OwnsOne(o => o.ColumnQuantityRequired, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: QuantityMeasured
-        orderConfig.OwnsOne(o => o.ColumnQuantityMeasured, obc =>
+        orderConfig.OwnsOne(o => o.ColumnQuantityMeasured, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: Width
-        orderConfig.OwnsOne(o => o.ColumnWidth, obc =>
+        orderConfig.OwnsOne(o => o.ColumnWidth, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: Height
-        orderConfig.OwnsOne(o => o.ColumnHeight, obc =>
+        orderConfig.OwnsOne(o => o.ColumnHeight, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: Thickness
-        orderConfig.OwnsOne(o => o.ColumnThickness, obc =>
+        orderConfig.OwnsOne(o => o.ColumnThickness, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserMessage
-        orderConfig.OwnsOne(o => o.ColumnUserMessage, obc =>
+        orderConfig.OwnsOne(o => o.ColumnUserMessage, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined01
-        orderConfig.OwnsOne(o => o.ColumnCustom01, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom01, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined02
-        orderConfig.OwnsOne(o => o.ColumnCustom02, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom02, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined03
-        orderConfig.OwnsOne(o => o.ColumnCustom03, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom03, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined04
-        orderConfig.OwnsOne(o => o.ColumnCustom04, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom04, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined05
-        orderConfig.OwnsOne(o => o.ColumnCustom05, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom05, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined06
-        orderConfig.OwnsOne(o => o.ColumnCustom06, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom06, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined07
-        orderConfig.OwnsOne(o => o.ColumnCustom07, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom07, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined08
-        orderConfig.OwnsOne(o => o.ColumnCustom08, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom08, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined09
-        orderConfig.OwnsOne(o => o.ColumnCustom09, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom09, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined10
-        orderConfig.OwnsOne(o => o.ColumnCustom10, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom10, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined11
-        orderConfig.OwnsOne(o => o.ColumnCustom11, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom11, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined12
-        orderConfig.OwnsOne(o => o.ColumnCustom12, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom12, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
-        });
-        // Column: UserDefined12
-        orderConfig.OwnsOne(o => o.ColumnCustom12, obc =>
-        {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined13
-        orderConfig.OwnsOne(o => o.ColumnCustom13, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom13, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined14
-        orderConfig.OwnsOne(o => o.ColumnCustom14, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom14, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined15
-        orderConfig.OwnsOne(o => o.ColumnCustom15, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom15, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined16
-        orderConfig.OwnsOne(o => o.ColumnCustom16, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom16, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined17
-        orderConfig.OwnsOne(o => o.ColumnCustom17, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom17, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // Column: UserDefined18
-        orderConfig.OwnsOne(o => o.ColumnCustom18, obc =>
+        orderConfig.OwnsOne(o => o.ColumnCustom18, oc =>
         {
-            obc.Property(c => c.Name);
-            obc.Property(c => c.ViewWidth);
+            oc.Property(c => c.Name);
+            oc.Property(c => c.ViewWidth);
         });
         // OrderID is a shadow foreign key. IsRequired means a line item cannot be saved without an
         // order.
