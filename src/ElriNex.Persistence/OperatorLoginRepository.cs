@@ -36,7 +36,7 @@ public sealed class OperatorLoginRepository
         return false;
     }
 
-    public bool AddOperator(string name, string pin)
+    public bool AddOperator(string name, string? pin)
     {
         bool newName = !context.OperatorLogins.Any(
             o => o.Name == name);
@@ -103,12 +103,12 @@ public sealed class OperatorLoginRepository
 
     internal static void Build(ModelBuilder modelBuilder)
     {
-        var l = modelBuilder.Entity<OperatorLogin>();
+        var loginConfig = modelBuilder.Entity<OperatorLogin>();
 
-        l.Property<int>("ID").ValueGeneratedOnAdd();
-        l.HasKey("ID");
+        loginConfig.Property<int>("ID").ValueGeneratedOnAdd();
+        loginConfig.HasKey("ID");
 
-        l.Property(l => l.Name);
-        l.Property(l => l.Pin);
+        loginConfig.Property(l => l.Name);
+        loginConfig.Property(l => l.Pin);
     }
 }
