@@ -10,14 +10,14 @@ namespace ElriNex.Persistence;
 public class SettingsRepository :ISettingsRepository
 {
     /// <summary>
-    /// Kept as a public constant with the value 10.
+    /// The row id of the ProRF COM port setting.
     /// </summary>
-    public const int SettingsProRfPortId = 10;
+    public const int SettingsProRfPortId = (int)SettingsStringIndex.ProRfComPort;
 
     private readonly GarnoViaDbContext _context;
 
     /// <summary>
-    /// Default constructor.
+    /// Creates the repository over the given context.
     /// </summary>
     /// <param name="context">Database context.</param>
     public SettingsRepository(GarnoViaDbContext context)
