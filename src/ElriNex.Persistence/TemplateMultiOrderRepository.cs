@@ -49,7 +49,7 @@ public sealed class TemplateMultiOrderRepository : ITemplateMultiOrderRepository
 
     internal static void Build(ModelBuilder modelBuilder)
     {
-        Microsoft.EntityFrameworkCore.Metadata.Builders.EntityTypeBuilder<TemplateMultiOrder> orderTemplate = modelBuilder.Entity<TemplateMultiOrder>();
+        var orderTemplate = modelBuilder.Entity<TemplateMultiOrder>();
         // "ID" is a shadow property: it lives in the EF model and table but not on
         // TemplateMultiOrder, so callers identify templates by Name instead.
         orderTemplate.Property<int>("ID").ValueGeneratedOnAdd();
