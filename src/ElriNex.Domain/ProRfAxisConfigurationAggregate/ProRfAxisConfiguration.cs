@@ -7,9 +7,9 @@ public class ProRfAxisConfiguration
     public double Offset { get; set; }
     public double DatumPreset { get; set; }
     public bool IsAxial { get; set; }
-    public double Scale { get; set; } = 1;
     /// <summary>
     /// Scale 1 leaves readings unchanged by default.
     /// </summary>
+    public double Scale { get; set; } = 1;
     public double AxialVerticalOffset { get; set; } = 85.75;
 }
