@@ -1,10 +1,10 @@
 namespace ElriNex.Domain.SettingsAggregate;
 
+/// <summary>
+/// Decides whether a print happens; ByTemplate defers to the template.
+/// </summary>
 public enum PrintEventSettings
 {
-	/// <summary>
-	/// Decides whether a print happens; ByTemplate defers to the template.
-	/// </summary>
 	Never,
 	Always,
 	ByTemplate,

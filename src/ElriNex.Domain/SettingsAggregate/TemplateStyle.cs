@@ -1,10 +1,10 @@
 namespace ElriNex.Domain.SettingsAggregate;
 
+/// <summary>
+/// Selects between single-order and multi-order templates.
+/// </summary>
 public enum TemplateStyle
 {
-	/// <summary>
-	/// Selects between single-order and multi-order templates.
-	/// </summary>
 	SO,
 	MO,
 }

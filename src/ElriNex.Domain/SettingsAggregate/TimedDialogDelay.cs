@@ -1,10 +1,10 @@
 namespace ElriNex.Domain.SettingsAggregate;
 
+/// <summary>
+/// Ordered from shortest to longest delay.
+/// </summary>
 public enum TimedDialogDelay
 {
-	/// <summary>
-	/// Ordered from shortest to longest delay.
-	/// </summary>
 	Quick,
 	Normal,
 	Slow,
