@@ -60,13 +60,13 @@ internal static partial class CsvParseUtilities
 			// to group by.
 			if (orderNameString is null)
 			{
-				errorsFromRead.Add($"Order data is incomplete at line {fileLineNumber}: {"Order Name"} located at column {template.ColumnOrderName + 1} not present");
+				errorsFromRead.Add($"Order data is incomplete at line {fileLineNumber}: Order Name located at column {template.ColumnOrderName + 1} not present");
 				continue;
 			}
 
 			// Cache the order builder for this order name to make additional line items with the same order name
-			// get added to the same order. Many CSV files are not neatly grouped by
-			// every single row doesn't need to have the same order name every time. Some "relational" features
+			// get added to the same order. Many CSV files are not neatly grouped by order name, so
+			// consecutive rows need not have the same order name. Some "relational" features
 			// do end up coming into play here, so more efficient "row buffering" won't work
 			OrderBuilder? orderBuilder;
 			int nextLineItemNumber;
@@ -78,7 +78,7 @@ internal static partial class CsvParseUtilities
 			}
 			else
 			{
-				orderBuilder = new OrderBuilder(orderNameString!, new Tolerances(template.Tolerances), template.MeasuringUnits, template.Columns);
+				orderBuilder = new OrderBuilder(orderNameString, new Tolerances(template.Tolerances), template.MeasuringUnits, template.Columns);
 				nextLineItemNumber = 1;
 
 				// Since this is our first time seeing this order name, grab all order data
@@ -89,7 +89,7 @@ internal static partial class CsvParseUtilities
 					// the result null.
 					continue;
 				}
-				ordersFromList.Add(orderNameString!, (orderBuilder, nextLineItemNumber));
+				ordersFromList.Add(orderNameString, (orderBuilder, nextLineItemNumber));
 			}
 
 			// Order-level cells are read only from the first row of each name. Later rows add line
@@ -99,7 +99,7 @@ internal static partial class CsvParseUtilities
 			{
 				// The number goes up only when a line item is made, so filtered-out or invalid
 				// rows leave no gap.
-				ordersFromList[orderNameString!] = (orderBuilder, nextLineItemNumber + 1);
+				ordersFromList[orderNameString] = (orderBuilder, nextLineItemNumber + 1);
 				orderBuilder.AddLineItem(lineItem);
 			}
 		}
@@ -678,7 +678,7 @@ internal static partial class CsvParseUtilities
 			}
 			else
 			{
-				errors.Add($"Order data is incomplete at line {fileLineNumber}: {"Test Thickness"} located at column {template.ColumnTestThickness + 1} could not be interpreted as a \"Yes\"/\"True\" or \"No\"/\"False\"");
+				errors.Add($"Order data is incomplete at line {fileLineNumber}: Test Thickness located at column {template.ColumnTestThickness + 1} could not be interpreted as a \"Yes\"/\"True\" or \"No\"/\"False\"");
 				valid = false;
 			}
 		}
@@ -916,7 +916,7 @@ internal static partial class CsvParseUtilities
 
 		number = match.Groups[1].Success
 			? double.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture)
-			: 00;
+			: 0;
 
 		if (match.Groups[3].Success)
 		{
