@@ -133,7 +133,6 @@ namespace ElriNex.Application
                 SortColumn = e.Column;
                 SortOrder = SortOrder.Ascending;
             }
-            SortColumn = e.Column;
             // Sort is called explicitly because changing properties of the existing comparer does
             // not re-sort the items.
             Sort();
@@ -223,7 +222,7 @@ namespace ElriNex.Application
         /// <returns>The corresponding StringFormat</returns>
         private static StringFormat GetStringFormat(HorizontalAlignment ha)
         {
-            var result = new StringFormat
+            return new StringFormat
             {
                 Alignment = ha switch
                 {
@@ -234,7 +233,6 @@ namespace ElriNex.Application
                 },
                 LineAlignment = StringAlignment.Center
             };
-            return result;
         }
     }
 }
