@@ -150,7 +150,7 @@ internal sealed class ReportData
     /// </summary>
     public LineItem LabelLineItem { get; init; } = new LineItem(
         LineNumber: 1,
-        PartId: $"{1263}",
+        PartId: "1263",
         QuantityRequired: 1,
         Width: 12,
         Height: 14,
