@@ -30,8 +30,8 @@ internal sealed class OrderColumnConfigRow {
     TextBox columnTextBox = (sender as TextBox)!;
     // An empty box counts as valid and unmaps the field by setting Column to -1.
     if (columnTextBox.Text.Length == 0) {
-        HasValidData = true;
-        Column = -1;
+      HasValidData = true;
+      Column = -1;
       return;
     }
     HasValidData = CellConfigRow.TryParseColumnNumber(columnTextBox.Text, out int value);
