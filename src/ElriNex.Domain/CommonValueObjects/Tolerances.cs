@@ -44,7 +44,7 @@ public sealed class Tolerances
 		_anglePlus = anglePlus;
 		_angleMinus = angleMinus;
 		_outOfSquarePlus = outOfSquarePlus;
-	 	_outOfSquareMinus = outOfSquareMinus;
+		_outOfSquareMinus = outOfSquareMinus;
 	}
 
 

@@ -20,7 +20,7 @@ public sealed class TemplateColumns
         // Material 8. The line item ID and user message are unmapped.
         if (multiOrder)
         {
-        	ColumnLineItemId.FileColumn = -1;
+            ColumnLineItemId.FileColumn = -1;
             ColumnPartId.FileColumn = 3;
             ColumnQuantityRequired.FileColumn = 2;
             ColumnWidth.FileColumn = 5;
@@ -28,19 +28,19 @@ public sealed class TemplateColumns
             ColumnThickness.FileColumn = 7;
             ColumnUserMessage.FileColumn = -1;
             ColumnCustom01.FileColumn = 8;
-        	// Material is only shown by default in the batch preset, where it has a source column.
-        	// In the single preset it stays hidden.
-        	ColumnCustom01.ViewShow = true;
-        	ColumnCustom02.FileColumn = -1;
-        	ColumnCustom03.FileColumn = -1;
-        	ColumnCustom04.FileColumn = -1;
-        	// Type is shown in both presets, even though it is unmapped here and mapped to column
-        	// 2 only in the single-order layout.
-        	ColumnCustom04.ViewShow = true;
-        	ColumnCustom05.FileColumn = -1;
-        	ColumnCustom06.FileColumn = -1;
-        	ColumnCustom07.FileColumn = -1;
-        	ColumnCustom08.FileColumn = -1;
+            // Material is only shown by default in the batch preset, where it has a source column.
+            // In the single preset it stays hidden.
+            ColumnCustom01.ViewShow = true;
+            ColumnCustom02.FileColumn = -1;
+            ColumnCustom03.FileColumn = -1;
+            ColumnCustom04.FileColumn = -1;
+            // Type is shown in both presets, even though it is unmapped here and mapped to column
+            // 2 only in the single-order layout.
+            ColumnCustom04.ViewShow = true;
+            ColumnCustom05.FileColumn = -1;
+            ColumnCustom06.FileColumn = -1;
+            ColumnCustom07.FileColumn = -1;
+            ColumnCustom08.FileColumn = -1;
             ColumnCustom09.FileColumn = -1;
             ColumnCustom10.FileColumn = -1;
             ColumnCustom11.FileColumn = -1;
@@ -54,9 +54,9 @@ public sealed class TemplateColumns
         }
         else
         {
-        	// In the single-order layout line item ID is column 1, Type 2, part ID 3, user message
-        	// 4, quantity 6, width 9 and height 10. Thickness is unmapped.
-        	ColumnLineItemId.FileColumn = 1;
+            // In the single-order layout line item ID is column 1, Type 2, part ID 3, user message
+            // 4, quantity 6, width 9 and height 10. Thickness is unmapped.
+            ColumnLineItemId.FileColumn = 1;
             ColumnPartId.FileColumn = 3;
             ColumnQuantityRequired.FileColumn = 6;
             ColumnWidth.FileColumn = 9;
@@ -64,15 +64,15 @@ public sealed class TemplateColumns
             ColumnThickness.FileColumn = -1;
             ColumnUserMessage.FileColumn = 4;
             ColumnCustom01.FileColumn = -1;
-        	ColumnCustom01.ViewShow = false;
-        	ColumnCustom02.FileColumn = -1;
-        	ColumnCustom03.FileColumn = -1;
-        	ColumnCustom04.FileColumn = 2;
-        	ColumnCustom04.ViewShow = true;
-        	ColumnCustom05.FileColumn = -1;
-        	ColumnCustom06.FileColumn = -1;
-        	ColumnCustom07.FileColumn = -1;
-        	ColumnCustom08.FileColumn = -1;
+            ColumnCustom01.ViewShow = false;
+            ColumnCustom02.FileColumn = -1;
+            ColumnCustom03.FileColumn = -1;
+            ColumnCustom04.FileColumn = 2;
+            ColumnCustom04.ViewShow = true;
+            ColumnCustom05.FileColumn = -1;
+            ColumnCustom06.FileColumn = -1;
+            ColumnCustom07.FileColumn = -1;
+            ColumnCustom08.FileColumn = -1;
             ColumnCustom09.FileColumn = -1;
             ColumnCustom10.FileColumn = -1;
             ColumnCustom11.FileColumn = -1;
