@@ -42,28 +42,28 @@ internal sealed class ReportData
     public static ReportData FromPart(
         Order order, LineItem lineItem, MeasuredPart part, Settings settings) => new ReportData
         {
-                    OrderId = order.Name,
-                    UserDefined1 = order.UserDefined,
-                    Tolerances = order.Tolerances,
-                    CustomerBilling = order.BillingCustomer,
-                    CustomerShipping = order.ShippingCustomer,
-                    Company = new ReportCompanyData
-                    {
-                        Name = settings.CompanyName,
-                        Address1 = settings.CompanyAddress1,
-                        Address2 = settings.CompanyAddress2,
-                        City = settings.CompanyCity,
-                        State = settings.CompanyState,
-                        Zip = settings.CompanyZip,
-                        Country = settings.CompanyCountry,
-                        Phone = settings.CompanyPhone,
-                        LogoFilePath = settings.CompanyLogoFile,
-                        URL = settings.CompanyURL
-                    },
-                    LineItems = order.LineItems,
-                    LabelLineItem = lineItem,
-                    LabelMeasuredPart = part
-                };
+            OrderId = order.Name,
+            UserDefined1 = order.UserDefined,
+            Tolerances = order.Tolerances,
+            CustomerBilling = order.BillingCustomer,
+            CustomerShipping = order.ShippingCustomer,
+            Company = new ReportCompanyData
+            {
+                Name = settings.CompanyName,
+                Address1 = settings.CompanyAddress1,
+                Address2 = settings.CompanyAddress2,
+                City = settings.CompanyCity,
+                State = settings.CompanyState,
+                Zip = settings.CompanyZip,
+                Country = settings.CompanyCountry,
+                Phone = settings.CompanyPhone,
+                LogoFilePath = settings.CompanyLogoFile,
+                URL = settings.CompanyURL
+            },
+            LineItems = order.LineItems,
+            LabelLineItem = lineItem,
+            LabelMeasuredPart = part
+        };
 
     public string OrderId { get; init; } = "34R297";
     public string MeasurementUnits { get; init; } = "IN";
